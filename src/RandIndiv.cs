@@ -3,7 +3,7 @@ namespace cstest1
     /// <summary>
     /// MT19937 state of 624 words; settable must run before retable or getkotai, since both read t.
     /// </summary>
-    class RandIndiv
+    public class RandIndiv
     {
         uint[] t;
         uint[] t2;

@@ -2,7 +2,7 @@ using System;
 
 namespace cstest1
 {
-    class RandPid
+    public class RandPid
     {
         public ulong[] s;
         public uint[] r;
