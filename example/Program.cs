@@ -24,6 +24,14 @@ namespace cstest1
             p.rotate();
             Console.WriteLine("after extend(6) and rotate():");
             Print(p);
+
+            RandIndiv m = new RandIndiv();
+            m.settable((uint)(seed >> 32));
+            m.retable();
+            for (int i = 0; i < 6; i++)
+            {
+                Console.WriteLine("getkotai({0}) = {1}", i, m.getkotai(i));
+            }
         }
     }
 }

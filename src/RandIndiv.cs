@@ -44,7 +44,7 @@ namespace cstest1
                 t2[num] = t[num];
                 temp = (t[num] & 2147483648) + (t[num + 1] & 2147483647);
                 temp = (temp >> 1) ^ t[num + 397];
-                if (temp % 2 == 1)
+                if (t[num + 1] % 2 == 1)
                 {
                     t[num] = temp ^ 2567483615;
                 }
@@ -61,7 +61,7 @@ namespace cstest1
                 t2[num] = t[num];
                 temp = ((t[num] & 2147483648) + (t[num + 1] & 2147483647));
                 temp = (temp >> 1) ^ t[num - 227];
-                if (temp % 2 == 1)
+                if (t[num + 1] % 2 == 1)
                 {
                     t[num] = temp ^ 2567483615;
                 }
@@ -75,7 +75,7 @@ namespace cstest1
             t2[623] = t[623];
             temp = (t[623] & 2147483648) + (t[0] & 2147483647);
             temp = (temp >> 1) ^ t[396];
-            if (temp % 2 == 1)
+            if (t[0] % 2 == 1)
             {
                 t[623] = temp ^ 2567483615;
             }
@@ -88,7 +88,7 @@ namespace cstest1
         /// <summary>
         /// MT19937 tempering of word num; it reads t as it stands and never advances it.
         /// </summary>
-        int getkotai(int num)
+        public int getkotai(int num)
         {
             uint kotai = t[num];
             kotai = kotai ^ (kotai >> 11);
