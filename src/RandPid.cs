@@ -11,7 +11,7 @@ namespace cstest1
         /// <summary>
         /// Packs a decimal value as BCD, e.g. 23 -&gt; 0x23 = 35, for values 0..99.
         /// </summary>
-        private static uint So(int x)
+        private static uint ToBcd(int x)
         {
             return (uint)(x / 10 * 16 + x % 10);
         }
@@ -69,16 +69,16 @@ namespace cstest1
             w[7] = mac1;
             UInt32 youbi = youbiget(year, month, day);
             // Date word: BCD year, month and day, with the day of week in the low byte.
-            w[8] = (So(year) << 24) | (So(month) << 16) | (So(day) << 8) | youbi;
+            w[8] = (ToBcd(year) << 24) | (ToBcd(month) << 16) | (ToBcd(day) << 8) | youbi;
             if (hour < 12)
             {
-                w[9] = (So(hour) << 24) | (So(min) << 16) | (So(sec) << 8);
+                w[9] = (ToBcd(hour) << 24) | (ToBcd(min) << 16) | (ToBcd(sec) << 8);
             }
             else
             {
                 // Hours of 12 and up also set 0x40 in the BCD hour byte, e.g. 15 -> 0x15 + 0x40 =
                 // 0x55.
-                w[9] = ((So(hour) + 0x40) << 24) | (So(min) << 16) | (So(sec) << 8);
+                w[9] = ((ToBcd(hour) + 0x40) << 24) | (ToBcd(min) << 16) | (ToBcd(sec) << 8);
             }
             w[10] = 0x00000000;
             w[11] = 0x00000000;
@@ -156,10 +156,10 @@ namespace cstest1
             // Only A and B are finished, since only they feed the seed.
             A += 0x67452301;
             B += 0xEFCDAB89;
-            UInt32 Bi = ((A & 0xFF) << 24) | ((A & 0xFF00) << 8) | ((A & 0xFF0000) >> 8) | ((A & 0xFF000000) >> 24);
-            UInt32 B2i = ((B & 0xFF) << 24) | ((B & 0xFF00) << 8) | ((B & 0xFF0000) >> 8) | ((B & 0xFF000000) >> 24);
+            UInt32 Aswap = ((A & 0xFF) << 24) | ((A & 0xFF00) << 8) | ((A & 0xFF0000) >> 8) | ((A & 0xFF000000) >> 24);
+            UInt32 Bswap = ((B & 0xFF) << 24) | ((B & 0xFF00) << 8) | ((B & 0xFF0000) >> 8) | ((B & 0xFF000000) >> 24);
             // Swapped B is the high half and swapped A the low half.
-            ulong seed = (ulong)B2i << 32 | Bi;
+            ulong seed = (ulong)Bswap << 32 | Aswap;
             return ransuu(seed);
         }
 
