@@ -28,14 +28,13 @@ namespace cstest1
         private static UInt32 f60(UInt32 b, UInt32 c, UInt32 d) { return (b ^ c ^ d); }
 
         /// <summary>
-        /// year is the two-digit offset from 2000. The "d" format gives the enum number, 0 = Sunday
+        /// year is the two-digit offset from 2000. The result is the day of week, 0 = Sunday
         /// .. 6 = Saturday. An invalid date throws.
         /// </summary>
         private static uint youbiget(int year, int month, int day)
         {
             DateTime dt = new DateTime(2000 + year, month, day);
-            DayOfWeek dow = dt.DayOfWeek;
-            return Convert.ToUInt32(dow.ToString("d"));
+            return (uint)dt.DayOfWeek;
         }
 
         /// <summary>
