@@ -204,10 +204,7 @@ namespace cstest1
         {
             if (num > size)
             {
-                ulong[] tmp = new ulong[num];
-                Array.Copy(s, tmp, size);
-                s = new ulong[num];
-                Array.Copy(tmp, s, num);
+                Array.Resize(ref s, num);
                 r = new uint[num];
                 for (int i = 0; i < size; i++)
                 {
