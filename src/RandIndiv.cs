@@ -42,11 +42,11 @@ namespace cstest1
             while (num <= 226)
             {
                 t2[num] = t[num];
-                temp = (t[num] & 2147483648) + (t[num + 1] & 2147483647);
+                temp = (t[num] & 0x80000000) + (t[num + 1] & 0x7FFFFFFF);
                 temp = (temp >> 1) ^ t[num + 397];
                 if (t[num + 1] % 2 == 1)
                 {
-                    t[num] = temp ^ 2567483615;
+                    t[num] = temp ^ 0x9908B0DF;
                 }
                 else
                 {
@@ -59,11 +59,11 @@ namespace cstest1
             while (num <= 622)
             {
                 t2[num] = t[num];
-                temp = ((t[num] & 2147483648) + (t[num + 1] & 2147483647));
+                temp = ((t[num] & 0x80000000) + (t[num + 1] & 0x7FFFFFFF));
                 temp = (temp >> 1) ^ t[num - 227];
                 if (t[num + 1] % 2 == 1)
                 {
-                    t[num] = temp ^ 2567483615;
+                    t[num] = temp ^ 0x9908B0DF;
                 }
                 else
                 {
@@ -73,11 +73,11 @@ namespace cstest1
             }
             // The last word wraps to t[0], which is already new, and to t[396].
             t2[623] = t[623];
-            temp = (t[623] & 2147483648) + (t[0] & 2147483647);
+            temp = (t[623] & 0x80000000) + (t[0] & 0x7FFFFFFF);
             temp = (temp >> 1) ^ t[396];
             if (t[0] % 2 == 1)
             {
-                t[623] = temp ^ 2567483615;
+                t[623] = temp ^ 0x9908B0DF;
             }
             else
             {
@@ -92,8 +92,8 @@ namespace cstest1
         {
             uint kotai = t[num];
             kotai = kotai ^ (kotai >> 11);
-            kotai = kotai ^ ((kotai << 7) & 2636928640);
-            kotai = kotai ^ ((kotai << 15) & 4022730752);
+            kotai = kotai ^ ((kotai << 7) & 0x9D2C5680);
+            kotai = kotai ^ ((kotai << 15) & 0xEFC60000);
             kotai = kotai ^ (kotai >> 18);
             // Keeps the top 5 bits, so the result is always 0..31.
             return ((int)(kotai >> (32 - 5)));
