@@ -162,7 +162,6 @@ namespace cstest1
             return ransuu(seed);
         }
 
-        // Constructor 1
         public RandPid(int num, ulong seed)
         {
             size = num;
@@ -177,7 +176,6 @@ namespace cstest1
             }
         }
 
-        // Constructor 2
         public RandPid(int num, ulong seed, int offset)
         {
             size = num;
